@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class CheckPoint : MonoBehaviour
+{
+    public AudioClip coinSE;
+    public bool check;
+
+    public Animator anim;
+
+    int n;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Checkpoints are disabled whenever LP is 1.
+        if(GManager.instance.LP == 1)this.gameObject.SetActive(false);
+
+
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Activates only once; n keeps the LP value from that first touch.
+        if (!check)
+        {
+            if (collision.CompareTag("Player") || collision.CompareTag("Muteki"))
+            {
+                n = GManager.instance.LP;
+                check = true;
+                anim.SetBool("check", true);
+                GManager.instance.PlaySE(coinSE);
+                GManager.instance.LastCheckPoints = transform.position;
+                GManager.instance.startPoint = false;
+            }
+        }
+
+        // Runs on every touch, the activating one included; health is raised by n only while it is
+        // below n.
+        if (collision.CompareTag("Player") || collision.CompareTag("Muteki"))
+        {
+            if (PlayerHealth.health < n)
+            {
+                PlayerHealth.health += n;
+            }
+        }
+    }
+}
