@@ -161,6 +161,15 @@ namespace UnityEngine
                 rb.force = Vector2.zero;
                 List<Collider2D> own = colliders.FindAll(c => !c.isTrigger && c.attachedRigidbody == rb);
                 List<Collider2D> walls = colliders.FindAll(c => Solid(c) && c.attachedRigidbody != rb);
+                // Already inside a wall: out by the shallower side first.
+                foreach (Collider2D mine in own)
+                    foreach (Collider2D wall in walls)
+                    {
+                        Vector2 d = mine.Center - wall.Center, h = mine.Half + wall.Half;
+                        float dx = h.x - Math.Abs(d.x), dy = h.y - Math.Abs(d.y);
+                        if (dx <= 1e-4f || dy <= 1e-4f) continue;
+                        rb.position += dy <= dx ? new Vector2(0, d.y >= 0 ? dy : -dy) : new Vector2(d.x >= 0 ? dx : -dx, 0);
+                    }
                 for (int axis = 0; axis < 2; axis++)
                 {
                     float move = (axis == 0 ? rb.velocity.x : rb.velocity.y) * dt;
@@ -169,10 +178,10 @@ namespace UnityEngine
                         foreach (Collider2D wall in walls)
                         {
                             Vector2 d = mine.Center - wall.Center, h = mine.Half + wall.Half;
-                            float depth = axis == 0 ? h.x - Math.Abs(d.x) : h.y - Math.Abs(d.y);
-                            if (Math.Abs(d.x) >= h.x - 1e-4f || Math.Abs(d.y) >= h.y - 1e-4f || depth <= 0) continue;
-                            float push = (axis == 0 ? d.x : d.y) >= 0 ? depth : -depth;
-                            rb.position += axis == 0 ? new Vector2(push, 0) : new Vector2(0, push);
+                            float dx = h.x - Math.Abs(d.x), dy = h.y - Math.Abs(d.y);
+                            if (dx <= 1e-4f || dy <= 1e-4f) continue;
+                            float depth = axis == 0 ? dx : dy;
+                            rb.position += axis == 0 ? new Vector2(move > 0 ? -depth : depth, 0) : new Vector2(0, move > 0 ? -depth : depth);
                             rb.velocity = axis == 0 ? new Vector2(0, rb.velocity.y) : new Vector2(rb.velocity.x, 0);
                         }
                 }
