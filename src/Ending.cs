@@ -10,9 +10,9 @@ public class Ending : MonoBehaviour
     void Start()
     {
         GManager.instance.startPoint = true;
-        // The comparison uses scorePoint but the value stored is score, which can differ.
+        // A score above the saved best score is saved as the new best.
         newRecord = PlayerPrefs.GetInt("BestScore");
-        if (GManager.instance.scorePoint > newRecord)
+        if (GManager.instance.score > newRecord)
         {
             PlayerPrefs.SetInt("BestScore", GManager.instance.score);
         }

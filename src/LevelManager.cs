@@ -8,9 +8,9 @@ public class LevelManager : MonoBehaviour
     public Button[] levelButtons;
     void Start()
     {
-        // levelLock defaults to 1, so only the first level is open. A saved value larger than the
-        // number of buttons would index past the array.
-        levelLock = PlayerPrefs.GetInt("levelLock", 1);
+        // StageClear saves the unlock under "StageCount"; it defaults to 1, so only the first level
+        // is open. A saved value larger than the number of buttons would index past the array.
+        levelLock = PlayerPrefs.GetInt("StageCount", 1);
         for (int i = 0; i < levelButtons.Length; i++)
         {
             levelButtons[i].interactable = false;

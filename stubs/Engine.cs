@@ -93,12 +93,8 @@ namespace UnityEngine
 
         public static void Frames(int count, float dt = 0.02f) { for (int i = 0; i < count; i++) Step(dt); }
 
-        // Runs frames until the given time in seconds has passed in scaled time (or max frames).
-        public static void Seconds(float seconds, float dt = 0.02f)
-        {
-            float end = Time.time + seconds;
-            for (int i = 0; i < 100000 && Time.time < end - 1e-5f; i++) Step(dt);
-        }
+        // Runs the frames of that many seconds of the host's time.
+        public static void Seconds(float seconds, float dt = 0.02f) => Frames((int)Math.Round(seconds / dt), dt);
 
         static void LoadPending()
         {

@@ -16,7 +16,7 @@ public abstract class HostTest
         BossHealth.health = 30; BossHealthStart.bossLife = false;
         PauseMenuu.GameIsPaused = false; PauseMenuu.stop = false; SceneFader.fadeStop = false;
         PlayerHealth.health = 8; Restart.voice = 1; Restart.hujimi = 0; Score.scoreR = 0;
-        SceneManager.buildScenes.AddRange(new[] { "Title", "Stage00", "StageSelect", "Stage01 1", "Stage01 2", "Stage01 Boss", "Ending" });
+        SceneManager.buildScenes.AddRange(Scenes.Names);
     }
 
     protected static T Add<T>(string name, float x = 0, float y = 0) where T : Component
@@ -26,16 +26,9 @@ public abstract class HostTest
         return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
-    protected static GManager Manager()
-    {
-        var gm = Add<GManager>("GManager");
-        gm.gameObject.AddComponent<AudioSource>();
-        foreach (var f in typeof(GManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            f.SetValue(gm, new AudioClip(f.Name));
-        return gm;
-    }
+    protected static List<string> Played() => GManager.instance.GetComponent<AudioSource>().played.Select(a => a.name).ToList();
 
-    protected static List<string> Played(Component c) => c.GetComponent<AudioSource>().played.Select(a => a.name).ToList();
+    protected static string Active => SceneManager.GetActiveScene().name;
 
     // Holds the keys for one frame, then lets go for one.
     protected static void Press(params string[] keys)

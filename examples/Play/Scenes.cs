@@ -14,7 +14,7 @@ public static class Scenes
 
     public static void Start()
     {
-        SceneManager.buildScenes.AddRange(Names);
+        SceneManager.buildScenes = Names.ToList();
         SceneManager.sceneLoaded += (scene, mode) => Build(scene.name);
         Engine.Open("Title");
     }
@@ -52,6 +52,7 @@ public static class Scenes
                 var pc = Make("PlayerCursor").AddComponent<PlayerCursor>();
                 pc.sceneFader = fader;
                 for (int i = 0; i < 4; i++) pc.stageIcon.Add(Make("StageIcon" + i));
+                pc.stageIcon.ForEach(icon => icon.SetActive(false));
                 pc.selectSE = gm.selectSE;
                 pc.decisionSE = gm.decisionSE;
                 break;
