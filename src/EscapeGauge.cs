@@ -6,11 +6,11 @@ public class EscapeGauge : MonoBehaviour
     public Slider slider;
 
     /// <summary>
-    /// Both methods set the slider's current value; neither changes slider.maxValue.
+    /// SetMaxGauge sets the slider's maximum; SetGauge sets its current value.
     /// </summary>
     public void SetMaxGauge(float rcount)
     {
-        slider.value = rcount;
+        slider.maxValue = rcount;
     }
     public void SetGauge(float rcount)
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// SaveSystem writes and reads this type; its fields must stay serializable.
 /// </summary>
 [System.Serializable]
-public class PlayerData : MonoBehaviour
+public class PlayerData
 {
     public int level;
     public int health;
