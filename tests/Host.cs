@@ -15,7 +15,7 @@ public abstract class HostTest
         Engine.Reset();
         BossHealth.health = 30; BossHealthStart.bossLife = false;
         PauseMenuu.GameIsPaused = false; PauseMenuu.stop = false; SceneFader.fadeStop = false;
-        PlayerHealth.health = 8; Restart.voice = 1; Restart.hujimi = 0; Score.scoreR = 0;
+        PlayerHealth.health = 8; Restart.voice = 1; Restart.hujimi = 0; Score.scoreR = 0; Tally.made = 0;
         SceneManager.buildScenes.AddRange(Scenes.Names);
     }
 
@@ -37,5 +37,34 @@ public abstract class HostTest
         Engine.Step();
         Engine.Hold();
         Engine.Step();
+    }
+}
+
+// Counts the copies made of a prefab that carries it.
+public class Tally : MonoBehaviour
+{
+    public static int made;
+    void Awake() => made++;
+}
+
+public static class Wiring
+{
+    // Fills what a test leaves empty on a script: prefabs and clips by field name, its own
+    // transform, and the body, animator, sprite and restraint parts on its object.
+    public static T Wire<T>(this T c) where T : Component
+    {
+        foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+        {
+            if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
+            Type t = f.FieldType;
+            object v = t == typeof(GameObject) ? Scenes.Prefab(f.Name)
+                : t == typeof(AudioClip) ? new AudioClip(f.Name)
+                : t == typeof(Transform) ? c.transform
+                : t == typeof(Rigidbody2D) || t == typeof(Animator) || t == typeof(SpriteRenderer) || t == typeof(EnemyRestraint)
+                    ? c.GetComponent(t) ?? c.gameObject.AddComponent(t).Wire()
+                : null;
+            if (v != null) f.SetValue(c, v);
+        }
+        return c;
     }
 }
