@@ -97,10 +97,13 @@ public class EnemyRestraintTests : EnemyHost
         Assert.True(arm.anim.GetBool("kousoku3"));
         Assert.Equal(0, PlayerHealth.health);
 
+        PlayerHealth.health = 2;
         Reference.refe.pr.RCount(100);
-        Engine.Seconds(0.2f);
+        Engine.Step();
         Assert.False(arm.follow || arm.grabbed);
         Assert.Equal(LayerMask.NameToLayer("Enemy"), arm.gameObject.layer);
+        pc.transform.position = new Vector3(10, 0.8f);
+        Engine.Step();
         Assert.Equal(0, arm.kousokuTime);
         Assert.Equal(4, arm.rb.gravityScale);
     }
