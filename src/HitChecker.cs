@@ -9,6 +9,11 @@ public class HitChecker : MonoBehaviour
     /// <summary>
     /// isGroundHit is true while this trigger touches a Ground collider.
     /// </summary>
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        OnTriggerStay2D(collision);
+    }
+
     void OnTriggerStay2D(Collider2D collision)
     {
         if (collision.tag == ground)

@@ -26,6 +26,19 @@ public abstract class EnemyHost : PlayerHost
         return rb.gameObject;
     }
 
+    // A prefab of a flying shot: a floating body with a small trigger, its script wired.
+    protected static T Projectile<T>(string name) where T : Component
+    {
+        var rb = Add<Rigidbody2D>(name);
+        rb.gravityScale = 0;
+        rb.gameObject.AddComponent<CircleCollider2D>().radius = 0.2f;
+        rb.GetComponent<CircleCollider2D>().isTrigger = true;
+        rb.gameObject.AddComponent<Animator>();
+        var shot = rb.gameObject.AddComponent<T>().Wire();
+        Engine.Asset(rb.gameObject);
+        return shot;
+    }
+
     protected static GameObject Counted(string name)
     {
         GameObject prefab = Scenes.Prefab(name);
