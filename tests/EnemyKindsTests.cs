@@ -3,13 +3,6 @@ using Xunit;
 
 public class EnemyKindsTests : EnemyHost
 {
-    static Rigidbody2D Body(Component c, float gravity = 4)
-    {
-        var rb = c.GetComponent<Rigidbody2D>();
-        rb.gravityScale = gravity;
-        return rb;
-    }
-
     [Fact]
     public void LedgeWalkerPatrolsBetweenLedgeAndWall()
     {

@@ -39,6 +39,13 @@ public abstract class EnemyHost : PlayerHost
         return shot;
     }
 
+    protected static Rigidbody2D Body(Component c, float gravity = 4)
+    {
+        var rb = c.GetComponent<Rigidbody2D>();
+        rb.gravityScale = gravity;
+        return rb;
+    }
+
     protected static GameObject Counted(string name)
     {
         GameObject prefab = Scenes.Prefab(name);
