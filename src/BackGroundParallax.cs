@@ -21,6 +21,7 @@ public class BackGroundParallax : MonoBehaviour
     void Start()
     {
         startPosition = transform.position.x;
+        startPosition2 = transform.position.y;
         length = GetComponent<SpriteRenderer>().bounds.size.x;
 
         length2 = GetComponent<SpriteRenderer>().bounds.size.y;

@@ -17,7 +17,7 @@ public class CameraZoom : MonoBehaviour
     /// Active zoom eases toward size 3 and target[1]; otherwise toward size 5 and target[0]. target
     /// needs at least two entries.
     /// </summary>
-    void LastUpdate()
+    void LateUpdate()
     {
         if (zoomActive)
         {

@@ -32,11 +32,10 @@ public class MawaruYuka : MonoBehaviour
         transform.position = new Vector2(posX, posY);
         angle = angle + Time.deltaTime * angularSpeed;
 
-        // The angle is in radians, so 360 is about 57 turns, not one. Resetting to 0 at that point
-        // is seamless only if 360 falls on a multiple of 2π, which it does not quite do.
-        if (angle >= 360f)
+        // The angle is in radians; it wraps at a full turn, 2π, keeping the platform on its path.
+        if (angle >= 2f * Mathf.PI)
         {
-            angle = 0f;
+            angle -= 2f * Mathf.PI;
         }
 
     }

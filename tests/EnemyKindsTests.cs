@@ -315,10 +315,7 @@ public class EnemyKindsTests : EnemyHost
         PlayerCtrl pc = Stage();
         var rb = Add<Rigidbody2D>("Homing", 10, 10);
         rb.gravityScale = 0;
-        var homing = rb.gameObject.AddComponent<Enemy2>();
-        typeof(Enemy2).GetField("playerTrans", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(homing, pc.transform);
-        typeof(Enemy2).GetField("bulletSpeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(homing, 50f);
-        typeof(Enemy2).GetField("limitSpeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(homing, 3f);
+        rb.gameObject.AddComponent<Enemy2>().Set("playerTrans", pc.transform).Set("bulletSpeed", 50f).Set("limitSpeed", 3f);
         Engine.Step();
         Assert.True(rb.velocity.x < 0 && rb.velocity.y < 0);
         Engine.Frames(20);

@@ -67,4 +67,11 @@ public static class Wiring
         }
         return c;
     }
+
+    // Sets a serialized private field, as the editor would.
+    public static T Set<T>(this T c, string field, object value) where T : Component
+    {
+        c.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, value);
+        return c;
+    }
 }
