@@ -25,7 +25,6 @@ namespace UnityEngine
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Engine.Clone(original, position, rotation);
 
@@ -54,7 +53,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -127,7 +125,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
@@ -164,9 +161,7 @@ namespace UnityEngine
         internal int frame;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

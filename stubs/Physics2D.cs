@@ -31,7 +31,7 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
         internal Vector2 Center => transform.position + Vector3.Scale(transform.lossyScale, offset);
         internal virtual Vector2 Half => Vector2.zero;
         internal virtual float Radius => -1f; // below 0: a box
@@ -55,18 +55,14 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -140,7 +136,7 @@ namespace UnityEngine
                 {
                     if (Gap(c, origin + dir * t) <= 0)
                     {
-                        found = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t };
+                        found = new RaycastHit2D { collider = c, distance = t };
                         break;
                     }
                 }
@@ -214,7 +210,7 @@ namespace UnityEngine
             {
                 if (self.destroyed || other.destroyed) return;
                 if (trigger) self.gameObject.SendMessage("OnTrigger" + phase + "2D", other);
-                else self.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = other, otherCollider = self });
+                else self.gameObject.SendMessage("OnCollision" + phase + "2D", new Collision2D { collider = other });
             }
             To(pair.a, pair.b);
             To(pair.b, pair.a);

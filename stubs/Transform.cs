@@ -27,8 +27,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
         public Quaternion rotation
@@ -57,6 +55,5 @@ namespace UnityEngine
 
         // Moves in this object's own axes, as the engine's default does.
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Translate(Vector2 translation) => Translate((Vector3)translation);
     }
 }

@@ -15,13 +15,7 @@ public class EnemyKindsTests : EnemyHost
         w.flipCheck = Scenes.Sensor<HitChecker>(w.gameObject, -0.7f, 0, 0.2f, 0.5f);
         w.groundCheck = Scenes.Sensor<HitChecker>(w.gameObject, 0, -0.55f, 0.2f, 0.2f);
         w.groundCheck2 = Scenes.Sensor<HitChecker>(w.gameObject, -0.7f, -0.55f, 0.2f, 0.2f);
-        float min = 30, max = 30;
-        for (int i = 0; i < 200; i++)
-        {
-            Engine.Step();
-            min = System.Math.Min(min, w.transform.position.x);
-            max = System.Math.Max(max, w.transform.position.x);
-        }
+        var (min, max) = Sweep(w.transform, 200);
         Assert.InRange(min, 27.3f, 27.8f);
         Assert.InRange(max, 30.2f, 30.8f);
         Assert.Equal(3.5f, w.transform.position.y, 2);
@@ -138,15 +132,9 @@ public class EnemyKindsTests : EnemyHost
         tama.speed = 5;
         tama.bakuha = Counted("bakuha");
         e.tama = tama.gameObject;
-        float minX = 3, maxX = 3;
-        for (int i = 0; i < 150; i++)
-        {
-            Engine.Step();
-            minX = System.Math.Min(minX, e.transform.position.x);
-            maxX = System.Math.Max(maxX, e.transform.position.x);
-        }
-        Assert.InRange(minX, 1.9f, 2.1f);
-        Assert.InRange(maxX, 3.9f, 4.1f);
+        var (min, max) = Sweep(e.transform, 150);
+        Assert.InRange(min, 1.9f, 2.1f);
+        Assert.InRange(max, 3.9f, 4.1f);
         Assert.InRange(Tally.made, 4, 6); // every shot aimed at the player bursts on it
         e.er.follow = true;
         Engine.Step();

@@ -30,6 +30,19 @@ public abstract class HostTest
 
     protected static string Active => SceneManager.GetActiveScene().name;
 
+    // Steps the frames and returns the least and greatest x the object reached.
+    protected static (float min, float max) Sweep(Transform t, int frames)
+    {
+        float min = t.position.x, max = min;
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.Step();
+            min = Math.Min(min, t.position.x);
+            max = Math.Max(max, t.position.x);
+        }
+        return (min, max);
+    }
+
     // Holds the keys for one frame, then lets go for one.
     protected static void Press(params string[] keys)
     {
