@@ -189,10 +189,10 @@ public class FlowTests : HostTest
         Assert.Equal("Stage01 1", Active);
     }
 
-    [Fact]
-    public void StageClearFallsThenClearsOnceAndFades()
+    static StageClear Key(string scene)
     {
-        GManager gm = Scenes.Manager();
+        Engine.Open(scene);
+        Scenes.Manager();
         Scenes.Fader();
         var key = Add<StageClear>("Key", 0, 3);
         key.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -206,6 +206,14 @@ public class FlowTests : HostTest
         key.goHome = "Ending";
         Scenes.Block("Ground", 0, -0.5f, 10, 1);
         Engine.Step();
+        return key;
+    }
+
+    [Fact]
+    public void StageClearFallsThenClearsOnceAndFades()
+    {
+        StageClear key = Key("Stage01 1");
+        GManager gm = GManager.instance;
         Score.scoreR = 40;
         Engine.Seconds(0.9f);
         Assert.Equal(3, key.transform.position.y, 2);
@@ -217,6 +225,16 @@ public class FlowTests : HostTest
         Assert.Equal(3, gm.stageCount);
         Engine.Seconds(0.6f);
         Assert.Equal(40, gm.score);
+        Assert.Equal("Ending", Active);
+    }
+
+    [Fact]
+    public void StageClearTakesTheSlowFadeAfterTheLastBoss()
+    {
+        Key("Stage03 Boss");
+        Engine.Seconds(3.5f);
+        Assert.Equal("Stage03 Boss", Active);
+        Engine.Seconds(1f);
         Assert.Equal("Ending", Active);
     }
 
