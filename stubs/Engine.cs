@@ -1,6 +1,7 @@
 // The host's side of the stand-in: the world of objects and the frame loop the engine would run
 // (Awake, Start, FixedUpdate and physics, Update, coroutines, Invoke timers, LateUpdate, destroys,
-// scene load), with the few calls a host needs to drive it: Reset, Hold, Step, Asset, Open.
+// scene load), with the few calls a host needs to drive it: Reset, Hold, Step, Frames, Seconds,
+// Asset, Open.
 using System;
 using System.Collections;
 using System.Collections.Generic;
