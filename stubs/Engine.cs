@@ -1,7 +1,7 @@
 // The host's side of the stand-in: the world of objects and the frame loop the engine would run
 // (Awake, Start, FixedUpdate and physics, Update, coroutines, Invoke timers, LateUpdate, destroys,
-// scene load), with the few calls a host needs to drive it: Reset, Hold, Step, Frames, Seconds,
-// Asset, Open.
+// scene load; a script's throw is logged as an error and the frame goes on), with the few calls a
+// host needs to drive it: Reset, Hold, Step, Frames, Seconds, Asset, Open.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -129,7 +129,15 @@ namespace UnityEngine
         static void Run(Component c, string message)
         {
             MethodInfo m = FindMethod(c.GetType(), message);
-            if (m != null && m.GetParameters().Length == 0) m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+            if (m != null && m.GetParameters().Length == 0) Run(m, c, null);
+        }
+
+        // Calls a script's method; a throw is written to Debug's log as an error, as the engine's
+        // console would show it, and the frame goes on.
+        internal static void Run(MethodInfo m, object target, object[] args)
+        {
+            try { m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); }
+            catch (Exception e) { Debug.LogError(e); }
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -144,7 +152,8 @@ namespace UnityEngine
         // Runs a coroutine to its next yield; false once it has finished.
         internal static bool Advance(Coroutine co)
         {
-            if (!co.routine.MoveNext()) return false;
+            try { if (!co.routine.MoveNext()) return false; }
+            catch (Exception e) { Debug.LogError(e); return false; }
             co.frame = frame;
             co.resumeAt = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : float.NegativeInfinity;
             return true;

@@ -104,7 +104,7 @@ namespace UnityEngine
                 if (c.destroyed) continue;
                 MethodInfo m = Engine.FindMethod(c.GetType(), methodName);
                 if (m == null) continue;
-                m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
+                Engine.Run(m, c, m.GetParameters().Length == 0 ? null : new[] { value });
             }
         }
 
@@ -149,7 +149,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            Engine.timers.Add(new Engine.Timer { at = Time.time + time, run = () => m.Invoke(this, null), owner = this });
+            Engine.timers.Add(new Engine.Timer { at = Time.time + time, run = () => Engine.Run(m, this, null), owner = this });
         }
     }
 

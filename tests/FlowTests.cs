@@ -31,6 +31,7 @@ public class FlowTests : HostTest
     public void FadeRatesDifferByKind()
     {
         Scenes.Manager();
+        Engine.Step();
         Scenes.Fader().FadeToBoss("Ending");
         Engine.Frames(160);
         Assert.Equal("", Active);
@@ -247,6 +248,8 @@ public class FlowTests : HostTest
         Engine.Step();
         Assert.Null(lone.GetComponent<Score>());
         Assert.True(lone != null);
+        Assert.Equal("x", lone.text);
+        Assert.Single(Debug.log, l => l.StartsWith("Error: System.NullReferenceException"));
 
         GManager gm = Scenes.Manager();
         gm.score = 7;

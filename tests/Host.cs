@@ -13,6 +13,7 @@ public abstract class HostTest
     protected HostTest()
     {
         Engine.Reset();
+        GManager.instance = null; Reference.refe = null;
         BossHealth.health = 30; BossHealthStart.bossLife = false;
         PauseMenuu.GameIsPaused = false; PauseMenuu.stop = false; SceneFader.fadeStop = false;
         PlayerHealth.health = 8; Restart.voice = 1; Restart.hujimi = 0; Score.scoreR = 0; Tally.made = 0;

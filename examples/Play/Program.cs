@@ -14,7 +14,7 @@ public static class Program
         Scenes.Start();
         Engine.Step();
         var clips = new PlayerClips();
-        Console.WriteLine(Status());
+        Report();
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
@@ -31,8 +31,18 @@ public static class Program
                 Engine.Step();
                 clips.Tick(Reference.refe == null ? null : Reference.refe.pc);
             }
-            Console.WriteLine(Status());
+            Report();
         }
+    }
+
+    static int logged;
+
+    // The errors the log has gained, to standard error as the engine's console shows them, then the status line.
+    static void Report()
+    {
+        foreach (string entry in Debug.log.Skip(logged).Where(l => l.StartsWith("Error: "))) Console.Error.WriteLine(entry);
+        logged = Debug.log.Count;
+        Console.WriteLine(Status());
     }
 
     static string Status()
