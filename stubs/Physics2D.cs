@@ -197,10 +197,12 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (Touch(a, b, trigger ? 0f : skin)) now[(a, b)] = trigger;
                 }
-            foreach (var pair in now)
-                Send(pair.Key, pair.Value, contacts.ContainsKey(pair.Key) ? "Stay" : "Enter");
+            // A step's exits go before its enters and stays: a flag cleared on leaving one collider is
+            // set again by another one still touched.
             foreach (var pair in contacts)
                 if (!now.ContainsKey(pair.Key)) Send(pair.Key, pair.Value, "Exit");
+            foreach (var pair in now)
+                Send(pair.Key, pair.Value, contacts.ContainsKey(pair.Key) ? "Stay" : "Enter");
             contacts = now;
         }
 

@@ -15,9 +15,18 @@ public class EnemyKindsTests : EnemyHost
         w.flipCheck = Scenes.Sensor<HitChecker>(w.gameObject, -0.7f, 0, 0.2f, 0.5f);
         w.groundCheck = Scenes.Sensor<HitChecker>(w.gameObject, 0, -0.55f, 0.2f, 0.2f);
         w.groundCheck2 = Scenes.Sensor<HitChecker>(w.gameObject, -0.7f, -0.55f, 0.2f, 0.2f);
-        var (min, max) = Sweep(w.transform, 200);
-        Assert.InRange(min, 27.3f, 27.8f);
-        Assert.InRange(max, 30.2f, 30.8f);
+        w.LR = true;
+        // Turns once at the wall (groundCheck2 leaves it, still on the ledge), then at the far end.
+        var turns = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 120; i++)
+        {
+            bool lr = w.LR;
+            Engine.Step();
+            if (w.LR != lr) turns.Add(w.transform.position.x);
+        }
+        Assert.Equal(2, turns.Count);
+        Assert.InRange(turns[0], 30.2f, 30.8f);
+        Assert.InRange(turns[1], 27.3f, 27.8f);
         Assert.Equal(3.5f, w.transform.position.y, 2);
     }
 
