@@ -30,6 +30,7 @@ public class LifeUp : MonoBehaviour
             GManager.instance.PlaySE(CoinSE);
             Score.scoreR += addScore;
             PlayerHealth.health++;
+            GManager.instance.lifeUp[life] = true;
             Destroy(this.gameObject);
         }
     }
@@ -45,6 +46,7 @@ public class LifeUp : MonoBehaviour
             GManager.instance.PlaySE(CoinSE);
             Score.scoreR += addScore;
             PlayerHealth.health++;
+            GManager.instance.lifeUp[life] = true;
 
             Destroy(this.gameObject);
         }

@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class WorldTests : EnemyHost
@@ -35,10 +36,36 @@ public class WorldTests : EnemyHost
         Assert.Equal(3, PlayerHealth.health);
         Assert.True(GManager.instance.doubleJump && GManager.instance.slash && !GManager.instance.dush);
         Assert.Equal(new[] { "getCoinSE", "CoinSE", "powerupSE" }, Played());
+        Assert.True(GManager.instance.lifeUp[0]);
         var spell = Item<Destroy>(-3);
         spell.Syoumetu();
         Engine.Step();
         Assert.True(spell == null);
+    }
+
+    [Fact]
+    public void ACollectedLifeUpIsGoneWhenTheSceneLoadsAgain()
+    {
+        var lifeUps = new LifeUp[2];
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            Scenes.Build(scene.name);
+            for (int i = 0; i < 2; i++)
+            {
+                lifeUps[i] = Item<LifeUp>(2 + 10 * i);
+                lifeUps[i].life = i;
+            }
+        };
+        Engine.Open("Stage01 1");
+        Engine.Step();
+        PlayerHealth.health = 2;
+        Engine.Hold("right");
+        Engine.Seconds(1f);
+        Assert.True(lifeUps[0] == null && lifeUps[1] != null);
+        Assert.Equal((3, 20), (PlayerHealth.health, Score.scoreR));
+        Press("r");
+        Assert.Equal("Stage01 1", Active);
+        Assert.True(lifeUps[0] == null && lifeUps[1] != null);
     }
 
     [Fact]
