@@ -63,14 +63,9 @@ public class FlowTests : HostTest
     PauseMenuu Pause()
     {
         Engine.Open("Stage00");
-        Scenes.Manager();
-        Add<UnityEngine.EventSystems.EventSystem>("EventSystem");
-        var pause = Add<PauseMenuu>("Pause");
-        pause.pauseMenuUI = new GameObject("PauseUI");
-        pause.sceneFader = Scenes.Fader();
-        Add<PauseCursor>("PauseCursor").menu = pause;
+        Scenes.Build("Stage00");
         Engine.Frames(2);
-        return pause;
+        return GameObject.Find("PauseMenu").GetComponent<PauseMenuu>();
     }
 
     [Fact]
@@ -81,9 +76,12 @@ public class FlowTests : HostTest
         Assert.True(pause.pauseMenuUI.activeSelf);
         Engine.Step();
         Assert.Equal(0, Time.timeScale);
-        Press("down"); Press("down"); Press("up");
+        Transform cursor = GameObject.Find("PauseCursor").transform;
+        Assert.Equal(3, cursor.position.y);
+        Press("down");
+        Assert.Equal(1.5f, cursor.position.y);
+        Press("down"); Press("up");
         Assert.Equal(1, pause.countY);
-        Assert.Equal(0, GameObject.Find("PauseCursor").transform.position.y);
         Press("up");
         Press("z");
         Assert.False(pause.pauseMenuUI.activeSelf);

@@ -120,7 +120,10 @@ public static class Scenes
         var pause = Make("PauseMenu").AddComponent<PauseMenuu>();
         pause.pauseMenuUI = Make("PauseMenuUI");
         pause.sceneFader = fader;
-        Make("PauseCursor").AddComponent<PauseCursor>().menu = pause;
+        var cursor = Make("PauseCursor").AddComponent<PauseCursor>();
+        cursor.menu = pause;
+        cursor.cursor = -1.5f;
+        cursor.pos = 3;
     }
 
     public static PlayerCtrl Player(float x, float y, SceneFader fader)
