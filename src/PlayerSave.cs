@@ -8,5 +8,5 @@ public class PlayerSave
 {
     public int lp;
     public int stage;
-    private PlayerSave player = new PlayerSave();
+    private PlayerSave player;
 }
