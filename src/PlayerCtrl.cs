@@ -583,6 +583,7 @@ public class PlayerCtrl : MonoBehaviour
             if (!tamaMuteki)
             {
                 StartCoroutine("WaitForBullet");
+                return;
             }
             else
             {

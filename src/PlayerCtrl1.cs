@@ -530,8 +530,8 @@ public class PlayerCtrl1 : MonoBehaviour
     }
 
     /// <summary>
-    /// While restrained, a hit starts WaitForBullet, which takes its own point of health. The code
-    /// then continues past this block and can take another point below.
+    /// While restrained, a hit starts WaitForBullet, which takes its own point of health, and
+    /// nothing below runs.
     /// </summary>
     public void OnDamage()
     {
@@ -541,6 +541,7 @@ public class PlayerCtrl1 : MonoBehaviour
             if (tamaMuteki == false)
             {
                 StartCoroutine("WaitForBullet");
+                return;
             }
             else
             {
