@@ -627,13 +627,13 @@ public class PlayerCtrl : MonoBehaviour
         else
         {
             // Knockback is scaled by the frame time, e.g. knockBackX 300 at 0.02 s gives a
-            // velocity of 6; the push goes away from the side given by sr.flipX.
+            // velocity of 6; the push goes back, away from the way the player faces.
             float x = knockBackX * Time.deltaTime, y = knockBackY * Time.deltaTime;
-            if (sr.flipX)
+            if (leftWard)
             {
                 rb.velocity = new Vector2(x, y);
             }
-            else if (!sr.flipX)
+            else if (!leftWard)
             {
                 rb.velocity = new Vector2(-x, y);
             }
@@ -692,6 +692,8 @@ public class PlayerCtrl : MonoBehaviour
         anim.SetBool("Aattack", false);
         anim.SetBool("Aattack2", false);
         anim.SetBool("dush", false);
+        // A hit's WaitForIt must not give the dead player back its movement, colour and tag.
+        StopCoroutine("WaitForIt");
         StartCoroutine("PlayerDeath");
     }
     /// <summary>

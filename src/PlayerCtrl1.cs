@@ -573,11 +573,12 @@ public class PlayerCtrl1 : MonoBehaviour
         // example, knockBackX = 300 at 60 fps gives a horizontal speed of 5.
         float knX = knockBackX * Time.deltaTime;
         float knY = knockBackY * Time.deltaTime;
-        if (sr.flipX == true)
+        // The push goes back, away from the way the player faces.
+        if (leftWard == true)
         {
             rb.velocity = new Vector2(knX, knY);
         }
-        else if (sr.flipX == false)
+        else if (leftWard == false)
         {
             rb.velocity = new Vector2(-knX, knY);
         }
@@ -628,6 +629,8 @@ public class PlayerCtrl1 : MonoBehaviour
     }
     public void OnDead()
     {
+        // A hit's WaitForIt must not give the dead player back its movement, colour and tag.
+        StopCoroutine("WaitForIt");
         StartCoroutine("PlayerDeath");
     }
     /// <summary>

@@ -144,7 +144,15 @@ namespace UnityEngine
             return co;
         }
         public Coroutine StartCoroutine(string methodName)
-            => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
+        {
+            Coroutine co = StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
+            co.method = methodName;
+            return co;
+        }
+
+        // Stops the coroutines this behaviour started by that method's name.
+        public void StopCoroutine(string methodName)
+            => Engine.coroutines.RemoveAll(co => ReferenceEquals(co.owner, this) && co.method == methodName);
 
         public void Invoke(string methodName, float time)
         {
@@ -157,6 +165,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal float resumeAt;
         internal int frame;
     }

@@ -73,15 +73,41 @@ public class PlayerPartsTests : PlayerHost
         Press("x");
         Assert.True(p1.GetComponent<Animator>().GetBool("Gattack"));
 
-        Tagged("Hari", p1.transform.position.x, p1.transform.position.y, 1, 1, true);
+        GameObject hari = Tagged("Hari", p1.transform.position.x, p1.transform.position.y, 1, 1, true);
         Engine.Step();
         Assert.Equal(3, PlayerHealth.health);
         Assert.Equal("Muteki", p1.tag);
+        Object.Destroy(hari);
+        Engine.Seconds(2f);
+        // A bullet on the restrained player takes one point and nothing more.
+        Reference.refe.pr.OnRestraint();
+        Object.Destroy(Tagged("EnemyBullet", p1.transform.position.x, p1.transform.position.y, 1, 1, true), 0.01f);
+        Engine.Step();
+        Assert.Equal(1, PlayerHealth.health);
+        Assert.False(p1.isInvincible);
+        Reference.refe.pr.OnRelease();
         PlayerHealth.health = 1;
         p1.isInvincible = false;
         p1.OnDamage();
         Engine.Seconds(1.6f);
         Assert.True(p1.playerDead);
+    }
+
+    [Fact]
+    public void OtherControllerIsPushedBackAndStaysDeadInAPit()
+    {
+        PlayerCtrl1 p1 = OtherController();
+        p1.knockBackX = p1.knockBackY = 300;
+        Tagged("Sokusi", 2, 0.8f, 1, 1.6f, true);
+        Engine.Hold("left");
+        Engine.Step();
+        Engine.Hold();
+        p1.OnDamage();
+        Assert.Equal(6, p1.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Engine.Seconds(0.5f);
+        Assert.Equal("Dead", p1.tag);
+        Assert.False(p1.canMove);
+        Assert.Equal(0, p1.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

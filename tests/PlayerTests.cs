@@ -134,6 +134,13 @@ public class PlayerTests : PlayerHost
         Engine.Hold("right");
         Engine.Frames(30);
         Assert.Equal(3, PlayerHealth.health);
+
+        // Facing left, a hit pushes the player right, back from the way it faces.
+        Engine.Hold("left");
+        Engine.Step();
+        Engine.Hold();
+        pc.OnDamage();
+        Assert.Equal(6, pc.GetComponent<Rigidbody2D>().velocity.x, 3);
     }
 
     [Fact]
@@ -167,6 +174,15 @@ public class PlayerTests : PlayerHost
         Engine.Seconds(0.2f);
         Assert.True(pc == null);
         Assert.Equal("Stage01 1", Active);
+
+        // Knocked back into the pit by a hit: the hit's reaction gives the dead player nothing back.
+        pc = Stage();
+        Tagged("Sokusi", -1.5f, 0.8f, 1, 1, true);
+        pc.OnDamage();
+        Engine.Seconds(0.5f);
+        Assert.Equal("Dead", pc.tag);
+        Assert.False(pc.canMove);
+        Assert.Equal(0, pc.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]
