@@ -6,7 +6,7 @@ public class FadeController : MonoBehaviour
 {
     public float red, green, blue, alfa;
 
-    public float fadeSpeed = 0.02f;
+    public float fadeSpeed = 1f;
 
     public bool isFadeOut;
     public bool isFadeIn;//this is to know when to fadeout or in
@@ -42,7 +42,7 @@ public class FadeController : MonoBehaviour
        
      void StartFadeIn()
     {
-        // fadeSpeed is alpha per second; 0.02 takes 50 seconds to go from 1 to 0.
+        // fadeSpeed is alpha per second; the default 1 takes one second to go from 1 to 0.
         alfa -= fadeSpeed * Time.deltaTime;
         SetAlpha();
         if (alfa <= 0)

@@ -102,7 +102,11 @@ public class StageClear : MonoBehaviour
         getKey = true;
 
         //StageSelectのレベルアンロック
-        PlayerPrefs.SetInt("StageCount", levelToUnlock);
+        // The unlock only grows, as LevelReached below does.
+        if (PlayerPrefs.GetInt("StageCount") < levelToUnlock)
+        {
+            PlayerPrefs.SetInt("StageCount", levelToUnlock);
+        }
 
         levelReached = PlayerPrefs.GetInt("LevelReached");
 

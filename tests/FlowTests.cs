@@ -48,7 +48,6 @@ public class FlowTests : HostTest
         var image = Add<Image>("Fade");
         image.color = new Color(0, 0, 0, 1);
         var fade = image.gameObject.AddComponent<FadeController>();
-        fade.fadeSpeed = 1;
         fade.isFadeIn = true;
         Engine.Seconds(0.5f);
         Assert.InRange(image.color.a, 0.45f, 0.55f);
@@ -231,8 +230,10 @@ public class FlowTests : HostTest
     public void StageClearTakesTheSlowFadeAfterTheLastBoss()
     {
         Key("Stage03 Boss");
+        PlayerPrefs.SetInt("StageCount", 5);
         Engine.Seconds(3.5f);
         Assert.Equal("Stage03 Boss", Active);
+        Assert.Equal(5, PlayerPrefs.GetInt("StageCount")); // a replay keeps the later unlocks
         Engine.Seconds(1f);
         Assert.Equal("Ending", Active);
     }
