@@ -121,11 +121,15 @@ public class EnemyRestraintA4 : MonoBehaviour
         }
         else // クールタイム
         {
-            // Not holding restores juuryoku2 gravity, zeroes the timer and clears all four
-            // animator flags.
+            // Not holding restores juuryoku2 gravity, zeroes the timer and clears the later stage
+            // flags and all four animator flags, so the next hold starts from stage one.
             rb.gravityScale = juuryoku2;
 
             kousokuTime = 0f;
+
+            kt2 = false;
+            kt3 = false;
+            kt4 = false;
 
             anim.SetBool("kousoku1", false);
             anim.SetBool("kousoku2", false);

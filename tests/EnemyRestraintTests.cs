@@ -106,5 +106,15 @@ public class EnemyRestraintTests : EnemyHost
         Engine.Step();
         Assert.Equal(0, arm.kousokuTime);
         Assert.Equal(4, arm.rb.gravityScale);
+
+        // A new hold goes through stage two again before the finish.
+        Engine.Seconds(0.1f);
+        pc.transform.position = new Vector3(3.8f, 0.8f);
+        Engine.Step();
+        Assert.True(arm.follow);
+        Engine.Seconds(0.2f);
+        arm.OnRestraint();
+        Assert.True(arm.anim.GetBool("kousoku2") && !arm.anim.GetBool("kousoku3"));
+        Assert.Equal(2, PlayerHealth.health);
     }
 }
