@@ -45,6 +45,7 @@ public class Enemy10 : MonoBehaviour
             {
                 // Turning is skipped during the charge so the charge keeps its direction.
                 LR = !LR;
+                coll.isOnn = false;
             }
 
             // Facing is derived from LR each frame: LR true moves right (+1) with x scale -1,

@@ -26,11 +26,12 @@ public class Enemy4 : MonoBehaviour
         {
             if (check.PCheck)
             {
-                // isOnn stays true while touching ground or another enemy, so direction flips on
-                // every frame of that contact.
+                // A touch of ground or another enemy turns the walker once: isOnn is cleared
+                // here, and only the sensor's next contact report sets it again.
                 if (coll.isOnn)
                 {
                     LR = !LR;
+                    coll.isOnn = false;
                 }
 
                 int goright = -1;

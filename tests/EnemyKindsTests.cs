@@ -56,7 +56,9 @@ public class EnemyKindsTests : EnemyHost
         pc.transform.position = new Vector3(17.5f, 0.8f);
         Engine.Frames(5);
         Assert.Equal(-2, w.rb.velocity.x);
-        Engine.Seconds(1.6f);
+        Engine.Seconds(1.6f, 0.01f); // frames shorter than the physics step: still one turn
+        Assert.True(w.LR);
+        Engine.Step(0.01f);
         Assert.True(w.LR);
         Engine.Seconds(2.5f);
         Assert.True(w.er.follow && w.er.grabbed);
@@ -90,6 +92,19 @@ public class EnemyKindsTests : EnemyHost
         Engine.Step();
         Assert.False(e.attack1 || e.attack2 || e.check.PCheck);
         Assert.Equal(0, e.rb.velocity.x);
+
+        // With frames shorter than the physics step, a wall still turns a walking one once.
+        var turner = Enemy<Enemy10>(15, 0.5f);
+        Body(turner);
+        turner.speed = 1;
+        turner.groundCheck = turner.transform;
+        turner.coll = Scenes.Sensor<EnemyCollision>(turner.gameObject, -0.6f, 0.2f, 0.2f, 0.3f);
+        turner.check = Scenes.Sensor<EnemyCheck>(turner.gameObject, 0, 0, 1, 1);
+        Scenes.Block("Ground", 13.5f, 1, 0.4f, 2);
+        Engine.Seconds(1f, 0.01f);
+        Assert.True(turner.LR);
+        Engine.Step(0.01f);
+        Assert.True(turner.LR);
     }
 
     [Fact]
