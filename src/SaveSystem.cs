@@ -29,7 +29,8 @@ public static class SaveSystem
             BinaryFormatter formatter = new BinaryFormatter();
             // The binder limits what the file can produce to PlayerData and float[].
             formatter.Binder = new PlayerDataBinder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            // using closes the file even when the binder rejects what it holds.
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             PlayerData data = formatter.Deserialize(stream) as PlayerData;
             stream.Close();
