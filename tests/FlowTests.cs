@@ -265,6 +265,7 @@ public class FlowTests : HostTest
     public void HighScoreAndEndingSaveANewBest()
     {
         GManager gm = Scenes.Manager();
+        Engine.Step(); // the score is earned after the manager has started
         gm.score = 120;
         var high = Add<HighScore>("HighScore");
         high.scoreText = Add<TextMeshPro>("ScoreText");
