@@ -75,7 +75,6 @@ namespace UnityEngine
             Call("Update", c => c.started);
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (!coroutines.Contains(co)) continue;
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
                 if (co.resumeAt <= Time.time + 1e-5f && co.frame < frame && !Advance(co)) coroutines.Remove(co);
             }
