@@ -36,9 +36,6 @@ public class BackGroundParallax : MonoBehaviour
 
         float dist = (cam1.transform.position.x * parallaxEffect);
 
-        float camPos = cam1.transform.position.y;
-
-        float parallaxY = parallaxEffect2;
         float dist2 = (cam1.transform.position.y * parallaxEffect2);
 
         transform.position = new Vector3(startPosition + dist, startPosition2 + dist2, transform.position.z);

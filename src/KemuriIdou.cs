@@ -69,8 +69,6 @@ public class KemuriIdou : MonoBehaviour
     public void TutibokoriLR()
     {
         attackCount++;
-        Vector2 L = new Vector2(transform.position.x - 3, transform.position.y);
-        Vector2 R = new Vector2(transform.position.x + 3, transform.position.y);
 
         if(!isFlipL && !isFlipR)
         {

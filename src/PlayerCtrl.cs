@@ -466,7 +466,7 @@ public class PlayerCtrl : MonoBehaviour
         anim.SetBool("Aattack", false);
         anim.SetBool("Aattack2", false);
         anim.SetBool("dush", true);
-        GameObject dushShadow = Instantiate(dushEffect, transform.position, transform.rotation);
+        Instantiate(dushEffect, transform.position, transform.rotation);
         GManager.instance.PlaySE(dushSE);
         isInvincible = true;
         tag = "Muteki";
@@ -599,7 +599,6 @@ public class PlayerCtrl : MonoBehaviour
         Scene scene = SceneManager.GetActiveScene();
         if (scene.name != "Stage00")
         {
-            scene = SceneManager.GetActiveScene();
             if (scene.name != "Stage00 1")
             {
                 PlayerHealth.health--;   

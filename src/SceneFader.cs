@@ -85,7 +85,6 @@ public class SceneFader : MonoBehaviour
         while (t > 0)
         {
             t -= Time.unscaledDeltaTime * fadeIn1;
-            float a = curve.Evaluate(t);
 
             img.color = new Color(change2, change2, change2, t);
             yield return 0;
@@ -110,7 +109,6 @@ public class SceneFader : MonoBehaviour
         while (t < 1)
         {
             t += Time.unscaledDeltaTime * fadeOut1;
-            float a = curve.Evaluate(t);
 
             img.color = new Color(change, change, change, t);
             yield return 0;
@@ -133,7 +131,6 @@ public class SceneFader : MonoBehaviour
         {          
             // fadeOutBoss1 of 0.3 makes this fade take about 3.3 seconds.
             tb += Time.unscaledDeltaTime * fadeOutBoss1;                   
-            float ab = curve.Evaluate(tb);
             img.color = new Color(fadeBoss, fadeBoss, fadeBoss, tb);
             yield return 0;
         }
@@ -154,7 +151,6 @@ public class SceneFader : MonoBehaviour
         {
             // Fixed rate of 2, about half a second, ignoring the public speed fields.
             t += Time.unscaledDeltaTime * 2f;
-            float a = curve.Evaluate(t);
 
             img.color = new Color(change, change, change, t);
             yield return 0;
@@ -176,7 +172,6 @@ public class SceneFader : MonoBehaviour
         while (t < 1)
         {
             t += Time.unscaledDeltaTime * fadeOut2;
-            float a = curve.Evaluate(t);
 
             img.color = new Color(change, change, change, t);
             yield return 0;

@@ -184,27 +184,12 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    // A curve through its keys, straight between them and flat past the ends.
+    // A curve, kept as its keys in time order; the scripts only hold one.
     public class AnimationCurve
     {
         readonly List<Keyframe> keys = new List<Keyframe>();
         public AnimationCurve(params Keyframe[] keys) { this.keys.AddRange(keys); this.keys.Sort((a, b) => a.time.CompareTo(b.time)); }
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
-        public float Evaluate(float time)
-        {
-            if (keys.Count == 0) return 0;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Count; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    Keyframe a = keys[i - 1], b = keys[i];
-                    return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-                }
-            }
-            return keys[keys.Count - 1].value;
-        }
     }
 
     public struct LayerMask
