@@ -7,7 +7,7 @@ public class CheckPoint : MonoBehaviour
 
     public Animator anim;
 
-    int n;
+    int lifePoint;
 
     // Start is called before the first frame update
     void Start()
@@ -26,12 +26,12 @@ public class CheckPoint : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Activates only once; n keeps the LP value from that first touch.
+        // Activates only once; lifePoint keeps the LP value from that first touch.
         if (!check)
         {
             if (collision.CompareTag("Player") || collision.CompareTag("Muteki"))
             {
-                n = GManager.instance.LP;
+                lifePoint = GManager.instance.LP;
                 check = true;
                 anim.SetBool("check", true);
                 GManager.instance.PlaySE(coinSE);
@@ -40,13 +40,13 @@ public class CheckPoint : MonoBehaviour
             }
         }
 
-        // Runs on every touch, the activating one included; health is raised by n only while it is
-        // below n.
+        // Runs on every touch, the activating one included; health is raised by lifePoint only while
+        // it is below lifePoint.
         if (collision.CompareTag("Player") || collision.CompareTag("Muteki"))
         {
-            if (PlayerHealth.health < n)
+            if (PlayerHealth.health < lifePoint)
             {
-                PlayerHealth.health += n;
+                PlayerHealth.health += lifePoint;
             }
         }
     }

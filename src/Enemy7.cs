@@ -21,15 +21,15 @@ public class Enemy7 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 Player = Reference.refe.playerPos.position;
-        float distance = Vector3.Distance(Enemy.position, Player);
+        Vector3 playerPos = Reference.refe.playerPos.position;
+        float distance = Vector3.Distance(Enemy.position, playerPos);
 
         // 現在のオブジェクトの座標から進行方向確認
-        if (transform.position.x < Player.x)
+        if (transform.position.x < playerPos.x)
         {
             transform.localScale = new Vector2(-1, 1);
         }
-        else if (transform.position.x > Player.x)
+        else if (transform.position.x > playerPos.x)
         {
             transform.localScale = new Vector2(1, 1);
         }

@@ -44,9 +44,9 @@ public class Enemy9 : MonoBehaviour
             // This runs every free frame to clear the wing's kousoku flag.
             e9h.KousokuKaijo();
 
-            Vector3 Player = Reference.refe.playerPos.position;
+            Vector3 playerPos = Reference.refe.playerPos.position;
 
-            float distance = Vector3.Distance(Enemy.position, Player);
+            float distance = Vector3.Distance(Enemy.position, playerPos);
 
             // sinを使った単振動
             transform.position = new Vector3(
@@ -55,11 +55,11 @@ public class Enemy9 : MonoBehaviour
                 objPosition.z);
 
             //現在のオブジェクトの座標から進行方向確認
-            if (transform.position.x < Player.x)
+            if (transform.position.x < playerPos.x)
             {
                 transform.localScale = new Vector2(-1, 1);
             }
-            else if (transform.position.x > Player.x)
+            else if (transform.position.x > playerPos.x)
             {
                 transform.localScale = new Vector2(1, 1);
             }

@@ -4,7 +4,7 @@ public class PSlash : MonoBehaviour
 {
     public AudioClip hitSE;
 
-    GameObject player;
+    GameObject firePoint;
     Vector3 offset;
 
     Animator anim;
@@ -16,12 +16,12 @@ public class PSlash : MonoBehaviour
     void Start()
     {
         // Follows the object named "FirePoint"; Start throws if none exists in the scene.
-        player = GameObject.Find("FirePoint");
+        firePoint = GameObject.Find("FirePoint");
 
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
 
-        offset = transform.position - player.transform.position;
+        offset = transform.position - firePoint.transform.position;
         // Lasts 0.1 seconds or until the first enemy hit, whichever is first.
         Destroy(this.gameObject, 0.1f);
     }
@@ -30,7 +30,7 @@ public class PSlash : MonoBehaviour
     void Update()
     {
         // The spawn offset is kept so the slash moves with the firing point.
-        transform.position = player.transform.position + offset;
+        transform.position = firePoint.transform.position + offset;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)

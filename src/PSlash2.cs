@@ -4,7 +4,7 @@ public class PSlash2 : MonoBehaviour
 {
     public AudioClip hitSE;
 
-    GameObject player;
+    GameObject firePoint;
     Vector3 offset;
 
     Animator anim;
@@ -15,12 +15,12 @@ public class PSlash2 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = GameObject.Find("FirePoint");
+        firePoint = GameObject.Find("FirePoint");
 
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
 
-        offset = transform.position - player.transform.position;
+        offset = transform.position - firePoint.transform.position;
         //syouryuを所持したら攻撃の持続時間を変える
         if (Reference.refe.pc.syouryuAttack)
         {
@@ -35,7 +35,7 @@ public class PSlash2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.position = player.transform.position + offset;
+        transform.position = firePoint.transform.position + offset;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
